@@ -73,12 +73,12 @@ public class Boss : MonoBehaviour
             // After the first cast this fires every 8 seconds (12 - 4).
             timer4 = 4f; // Reinicia o cooldown da habilidade 4
         }
-        // This stays true on every later frame, so the text is re-enabled and a new coroutine is
-        // started each frame until the scene loads.
         if (hp <= 0)
         {
             _winningText.SetActive(true); 
             StartCoroutine(GoToMenu());
+            // Stops the spells and this check; the coroutine still runs.
+            enabled = false;
         }
 
     }

@@ -33,6 +33,7 @@ public class Player_Controller : MonoBehaviour
 
     private readonly int _AnimMoveRight = Animator.StringToHash("Anim_Player_Move_Right");
     private readonly int _AnimIdleRight = Animator.StringToHash("Idle_Right");
+    private int _currentAnimation;
 
     private enum Directions
     {
@@ -49,9 +50,8 @@ public class Player_Controller : MonoBehaviour
         GatherInput();
         CalculateFacingDirection();
 
-        // This stays true on every later frame, so the coroutine is started again each frame until
-        // the menu loads.
-        if (_hitpoints <= 0)
+        // Once the text shows, the return to the menu has started.
+        if (_hitpoints <= 0 && !_gameoverText.activeSelf)
         {
             _gameoverText.SetActive(true); 
             StartCoroutine(GoToMenu());
@@ -134,12 +134,20 @@ public class Player_Controller : MonoBehaviour
 
         if (_moveDir.sqrMagnitude > 0)
         {
-            // A zero-length crossfade restarts the state on every physics step.
-            _animator.CrossFade(_AnimMoveRight, 0f);
+            ChangeAnimation(_AnimMoveRight);
         }
         else
         {
-            _animator.CrossFade(_AnimIdleRight, 0);
+            ChangeAnimation(_AnimIdleRight);
+        }
+    }
+    private void ChangeAnimation(int animation)
+    {
+        // Crossfading to the playing state would restart it.
+        if (_currentAnimation != animation)
+        {
+            _currentAnimation = animation;
+            _animator.CrossFade(animation, 0f);
         }
     }
     public void TakeDamage(int amount)

@@ -62,9 +62,11 @@ public class GameTests
         string show = Show("click MudarCena", "axis 1 1", "wait 1");
         Assert.Equal("(3.536, 3.536)", Fields(show, "Player", "linearVelocity")[0]);
         Assert.Contains("state=Anim_Player_Move_Right", show);
+        string[] entered = Fields(show, "Player", "entered");
 
         show = Show("axis -1 0", "key LeftShift 1", "wait 0.1");
         Assert.Equal("(-7.5, 0)", Fields(show, "Player", "linearVelocity")[0]);
+        Assert.Equal(entered, Fields(show, "Player", "entered"));
         Assert.Contains("flipX=True", show);
 
         show = Show("axis 0 -1", "key LeftShift 0", "wait 0.1");

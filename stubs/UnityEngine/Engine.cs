@@ -82,7 +82,7 @@ namespace UnityEngine
             }
         }
 
-        // Sends the message to the scripts of the active objects; a script that has not started starts first.
+        // Sends the message to the active objects' enabled scripts; one that has not started starts first.
         static void Send(string message)
         {
             foreach (GameObject o in objects.ToArray())
@@ -94,7 +94,7 @@ namespace UnityEngine
                         script.started = true;
                         Call(script, "Start");
                     }
-                    if (o.activeSelf && message != null)
+                    if (o.activeSelf && message != null && script.enabled)
                     {
                         Call(script, message);
                     }

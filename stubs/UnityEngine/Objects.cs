@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public string name;
 
-        // Copies a GameObject into the scene: same name and tag, each component a copy of the original's fields.
+        // Copies a GameObject into the scene, each component a copy of the original's fields.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject;
@@ -114,6 +114,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
+        public bool enabled = true;
 
         public void StartCoroutine(IEnumerator routine)
         {
@@ -143,6 +144,7 @@ namespace UnityEngine
     public class Animator : Component
     {
         static Dictionary<int, string> names = new();
+        public float entered;
         public string state;
 
         public static int StringToHash(string name)
@@ -158,7 +160,9 @@ namespace UnityEngine
 
         public void CrossFade(int stateHashName, float normalizedTransitionDuration)
         {
+            // Even the state that is playing starts again.
             state = names[stateHashName];
+            entered = Time.time;
         }
     }
 
