@@ -168,7 +168,7 @@ public class Boss : MonoBehaviour
 
             // Spawn position for each spell, spaced by given distance
             Vector2 spellSpawn = center + direction * spell4Distance;
-            GameObject spell = Instantiate(spell4Prefab, spellSpawn, Quaternion.identity);
+            Instantiate(spell4Prefab, spellSpawn, Quaternion.identity);
         }
     }
 
