@@ -288,8 +288,8 @@ namespace UnityEngine
         static void Contact(Collider2D a, Collider2D b, string message)
         {
             bool trigger = message.StartsWith("OnTrigger");
-            Engine.Send(a.gameObject, message, trigger ? (object)b : new Collision2D { gameObject = b.gameObject });
-            Engine.Send(b.gameObject, message, trigger ? (object)a : new Collision2D { gameObject = a.gameObject });
+            Engine.Send(a.gameObject, message, trigger ? b : new Collision2D { gameObject = b.gameObject });
+            Engine.Send(b.gameObject, message, trigger ? a : new Collision2D { gameObject = a.gameObject });
         }
     }
 }
