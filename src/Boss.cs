@@ -35,11 +35,11 @@ public class Boss : MonoBehaviour
 
         // The multiplier is 1 when no difficulty has been chosen; the menu writes either 1 or 3,
         // giving 150 or 450 hp.
-        int r = PlayerPrefs.GetInt("BossHpMultiplier", 1);
+        int multiplier = PlayerPrefs.GetInt("BossHpMultiplier", 1);
         // Reset to the base value before scaling, so the multiplier is applied to 150 rather than
         // to the inspector value.
         hp = 150;
-        ChangeHpMultiplier(r);
+        ChangeHpMultiplier(multiplier);
     }
 
     private void Update()
